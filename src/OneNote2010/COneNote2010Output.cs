@@ -150,6 +150,11 @@ namespace OneNote2010
             }
         }
 
+        private static IEnumerable<OutputResultInfo> FailedResult(string message)
+        {
+            return new List<OutputResultInfo> { new OutputResultInfo { Result = OutputResult.Failed, Message = message } };
+        }
+
         private OutputResultInfo InsertAtCursor(TechSmith.ExtensibilityFramework.Plugins.FileMetadata file)
         {
             API oneNoteApi = new API();

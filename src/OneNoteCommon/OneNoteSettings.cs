@@ -4,8 +4,8 @@ using OutputUtils;
 namespace OneNoteCommon
 {
     /// <summary>
-    /// Saved insert mode. The Select methods keep exactly one of PromptForPage, InsertAtCursor and
-    /// InsertInNewPage true; a new instance defaults to a new page.
+    /// Saved insert mode. The Select methods keep exactly one of PromptForPage, InsertAtCursor,
+    /// InsertInUnfiled and InsertInNewPage true; a new instance defaults to a new page.
     /// </summary>
     public class Preferences
     {
@@ -16,6 +16,8 @@ namespace OneNoteCommon
         public bool PromptForPage { get; set; }
 
         public bool InsertAtCursor { get; set; }
+
+        public bool InsertInUnfiled { get; set; }
 
         public bool InsertInNewPage { get; set; } = true;
 
@@ -45,6 +47,12 @@ namespace OneNoteCommon
         {
             get { return _prefManager.Preferences.InsertAtCursor; }
             set { _prefManager.Preferences.InsertAtCursor = value; }
+        }
+
+        public static bool InsertInUnfiled
+        {
+            get { return _prefManager.Preferences.InsertInUnfiled; }
+            set { _prefManager.Preferences.InsertInUnfiled = value; }
         }
 
         public static bool InsertInNewPage
@@ -85,12 +93,13 @@ namespace OneNoteCommon
         }
 
         /// <summary>
-        /// The three Select methods set all three mode flags so the modes stay mutually exclusive.
+        /// The four Select methods set all four mode flags so the modes stay mutually exclusive.
         /// </summary>
         public static void SelectInsertAtCursor()
         {
             _prefManager.Preferences.InsertAtCursor = true;
             _prefManager.Preferences.PromptForPage = false;
+            _prefManager.Preferences.InsertInUnfiled = false;
             _prefManager.Preferences.InsertInNewPage = false;
         }
 
@@ -98,6 +107,7 @@ namespace OneNoteCommon
         {
             _prefManager.Preferences.InsertAtCursor = false;
             _prefManager.Preferences.PromptForPage = true;
+            _prefManager.Preferences.InsertInUnfiled = false;
             _prefManager.Preferences.InsertInNewPage = false;
         }
 
@@ -105,9 +115,16 @@ namespace OneNoteCommon
         {
             _prefManager.Preferences.InsertAtCursor = false;
             _prefManager.Preferences.PromptForPage = false;
+            _prefManager.Preferences.InsertInUnfiled = false;
             _prefManager.Preferences.InsertInNewPage = true;
         }
 
-
+        public static void SelectInsertInUnfiled()
+        {
+            _prefManager.Preferences.InsertAtCursor = false;
+            _prefManager.Preferences.PromptForPage = false;
+            _prefManager.Preferences.InsertInUnfiled = true;
+            _prefManager.Preferences.InsertInNewPage = false;
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Drawing;
 using System.Globalization;
 using System.Resources;
 
@@ -303,6 +304,16 @@ namespace OneNote2010.Properties
 			get { return ResourceManager.GetString("NewPageDialogTitle", resourceCulture); }
 		}
 
+		public static Bitmap NoteBook
+		{
+			get { return (Bitmap)ResourceManager.GetObject("NoteBook", resourceCulture); }
+		}
+
+		public static Bitmap OpenNoteBook
+		{
+			get { return (Bitmap)ResourceManager.GetObject("OpenNoteBook", resourceCulture); }
+		}
+
 		public static string OptionsWindowExistingPage
 		{
 			get { return ResourceManager.GetString("OptionsWindowExistingPage", resourceCulture); }
@@ -351,6 +362,21 @@ namespace OneNote2010.Properties
 		public static string OutputSuccess
 		{
 			get { return ResourceManager.GetString("OutputSuccess", resourceCulture); }
+		}
+
+		public static Bitmap Page
+		{
+			get { return (Bitmap)ResourceManager.GetObject("Page", resourceCulture); }
+		}
+
+		public static Bitmap Section
+		{
+			get { return (Bitmap)ResourceManager.GetObject("Section", resourceCulture); }
+		}
+
+		public static Bitmap SectionGroup
+		{
+			get { return (Bitmap)ResourceManager.GetObject("SectionGroup", resourceCulture); }
 		}
 
 		public static string SelectorForm_Page_not_found

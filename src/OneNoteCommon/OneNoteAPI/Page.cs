@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using Microsoft.Office.Interop.OneNote;
-using Techsmith.ExtensibilityFramework.Plugins.OneNote2010;
 using Application = Microsoft.Office.Interop.OneNote.Application;
 
 

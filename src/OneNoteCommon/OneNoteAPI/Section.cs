@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Office.Interop.OneNote;
-using Techsmith.ExtensibilityFramework.Plugins.OneNote2010;
 using Application = Microsoft.Office.Interop.OneNote.Application;
 
 namespace OneNoteCommon.OneNoteAPI

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Microsoft.Office.Interop.OneNote;
-using Techsmith.ExtensibilityFramework.Plugins.OneNote2010;
 using Application = Microsoft.Office.Interop.OneNote.Application;
 
 namespace OneNoteCommon.OneNoteAPI
