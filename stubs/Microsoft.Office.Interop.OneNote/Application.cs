@@ -90,8 +90,7 @@ namespace Microsoft.Office.Interop.OneNote
             var page = _doc.CreateElement("one", "Page", Ns);
             page.SetAttribute("ID", pageId);
             page.SetAttribute("name", "");
-            page.InnerXml = "<one:Title><one:OE><one:T><![CDATA[]]></one:T></one:OE></one:Title>";
-            section.AppendChild(page);
+            section.AppendChild(page).InnerXml = "<one:Title><one:OE><one:T><![CDATA[]]></one:T></one:OE></one:Title>";
             _doc.Save(_file);
         }
 
