@@ -4,6 +4,8 @@ using System.Runtime.InteropServices;
 using Microsoft.Office.Interop.OneNote;
 using SNAGITLib;
 using CommonUtilAssembly;
+using OneNoteCommon;
+using OneNoteAPI = OneNoteCommon.OneNoteAPI;
 
 namespace OneNote2010Output
 {
@@ -17,6 +19,7 @@ namespace OneNote2010Output
 		public void InitializeComponent(object obj, IComponent component, componentInitializeType type)
 		{
 			m_pSnagIt = obj as ISnagIt;
+			OneNoteNamespace.NameSpace = "http://schemas.microsoft.com/office/onenote/2010/onenote";
 		}
 		public void TerminateComponent(componentTerminateType termType)
 		{
@@ -45,19 +48,19 @@ namespace OneNote2010Output
 				if (id == "0")
 				{
 					bToast = true;
-					OneNoteAPI.API oApi = new OneNote2010Output.OneNoteAPI.API();
+					OneNoteAPI.API oApi = new OneNoteAPI.API();
 					// The capture is written to a temporary file that every insert branch deletes
 					// afterwards; if the insert throws, the delete is skipped and the file
 					// remains.
 					string file = this.SaveScreenCapture();
-					oApi.InsertImageAtCursor(file);
+					oApi.InsertImageAtCursor(file, out _);
 					sPage = oApi.PageInsertedOn;
 					System.IO.File.Delete(file);
 				}
 				else if (id == "1")
 				{
 					bToast = true;
-					OneNoteAPI.API oApi = new OneNote2010Output.OneNoteAPI.API();
+					OneNoteAPI.API oApi = new OneNoteAPI.API();
 					string file = this.SaveScreenCapture();
 					if (!oApi.addImageInUnfNotes(file))
 					{
@@ -74,7 +77,7 @@ namespace OneNote2010Output
 					FormObjects.OneNoteSettings.PreferenceDirectory = m_dirPrefs;
 					FormObjects.OneNoteSettings.ReadXmlSettings();
 					bToast = true;
-					OneNoteAPI.API oApi = new OneNote2010Output.OneNoteAPI.API();
+					OneNoteAPI.API oApi = new OneNoteAPI.API();
 					string file = this.SaveScreenCapture();
 					if (FormObjects.OneNoteSettings.AlwaysInSection)
 					{
@@ -85,13 +88,13 @@ namespace OneNote2010Output
 						if (ptForm.ShowDialog(new Win32HWndWrapper(ptr)) == DialogResult.OK)
 						{
 							sPage = ptForm.PageName;
-							OneNoteAPI.Section aSection = new OneNote2010Output.OneNoteAPI.Section();
+							OneNoteAPI.Section aSection = new OneNoteAPI.Section();
 							// getSection fills aSection by reference and returns false when
 							// SectionId no longer matches a section, which is reported as an
 							// insert failure.
-							if (oApi.notebooks.getSection(ref aSection, FormObjects.OneNoteSettings.SectionId))
+							if (oApi.Notebooks.GetSection(ref aSection, FormObjects.OneNoteSettings.SectionId))
 							{
-								if (!aSection.addImageOnNewPage(ptForm.PageName, file))
+								if (!aSection.AddImageOnNewPage(ptForm.PageName, file))
 								{
 									bToast = false;
 									MessageBox.Show("The OneNote 2010 accessory could not insert the selected image.", "Error Inserting Image");
@@ -113,7 +116,7 @@ namespace OneNote2010Output
 					{
 						// The fourth argument is false here and true for "Insert into Existing
 						// Page", which is the only difference between the two selector calls.
-						FormObjects.SelectorForm claym = new OneNote2010Output.FormObjects.SelectorForm(oApi.notebooks, file, m_dirPackage, false, false);
+						FormObjects.SelectorForm claym = new OneNote2010Output.FormObjects.SelectorForm(oApi.Notebooks, file, m_dirPackage, false, false);
 						IntPtr ptr = new IntPtr( m_pSnagIt == null ? 0 : m_pSnagIt.TopLevelHWnd );
 						if (claym.ShowDialog(new Win32HWndWrapper(ptr)) != DialogResult.OK)
 							bToast = false;
@@ -128,9 +131,9 @@ namespace OneNote2010Output
 				else if (id == "3")
 				{
 					bToast = true;
-					OneNoteAPI.API oApi = new OneNote2010Output.OneNoteAPI.API();
+					OneNoteAPI.API oApi = new OneNoteAPI.API();
 					string file = this.SaveScreenCapture();
-					FormObjects.SelectorForm claym = new OneNote2010Output.FormObjects.SelectorForm(oApi.notebooks, file, m_dirPackage, true, false);
+					FormObjects.SelectorForm claym = new OneNote2010Output.FormObjects.SelectorForm(oApi.Notebooks, file, m_dirPackage, true, false);
 
 					IntPtr ptr = new IntPtr( m_pSnagIt == null ? 0 : m_pSnagIt.TopLevelHWnd );
 					if (claym.ShowDialog(new Win32HWndWrapper(ptr)) != DialogResult.OK)

@@ -1,14 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Threading;
 using System.Xml;
 using Microsoft.Office.Interop.OneNote;
-using OneNote2010;
-using TechSmith.ExtensibilityFramework;
-using TechSmith.ExtensibilityFramework.Plugins;
-using TechSmith.ExtensibilityFramework.Plugins.Output;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,10 +10,9 @@ using Xunit;
 namespace OneNote2010.Tests
 {
     /// <summary>
-    /// A fresh stand-in notebooks file, settings folder and 120x80 image for each test, and the plug-in
-    /// made the way the host makes it.
+    /// A fresh stand-in notebooks file, settings folder and 120x80 image for each test.
     /// </summary>
-    public class Store : IAppContextProvider
+    public partial class Store
     {
         public const string Ns = "http://schemas.microsoft.com/office/onenote/2010/onenote";
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "onenote-tests", Guid.NewGuid().ToString());
@@ -45,31 +38,6 @@ namespace OneNote2010.Tests
         public string File { get; }
         public string Image { get; }
         public string SettingsDirectory { get; }
-
-        public IntPtr GetParentWindowHwnd()
-        {
-            return IntPtr.Zero;
-        }
-
-        public OneNotePlugin Plugin()
-        {
-            return new OneNotePlugin { ContextProvider = this };
-        }
-
-        public TechSmithOutput Output()
-        {
-            return (TechSmithOutput)Plugin().GetModules("test").Single();
-        }
-
-        /// <summary>
-        /// Picks a menu item by its position, then outputs the image.
-        /// </summary>
-        public OutputResultInfo Run(int menuItem)
-        {
-            var output = Output();
-            ((ButtonOutputMenuItem)output.GetMenu()[menuItem]).Action();
-            return output.RunOutput(new[] { new FileMetadata(Image) }, null, CancellationToken.None).Single();
-        }
 
         public XmlNodeList Select(string xpath)
         {

@@ -205,6 +205,7 @@ namespace OneNote2010Output.FormObjects
 				_InsertAtCursor = true;
 				_InsertInUnfiled = false;
 				_PromptForPage = false;
+				_InsertInNewPage = false;
 				return false;
 			}
 			return true;

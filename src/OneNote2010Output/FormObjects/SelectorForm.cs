@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using OneNote2010.FormObjects;
+using OneNoteAPI = OneNoteCommon.OneNoteAPI;
 
 namespace OneNote2010Output.FormObjects
 {
@@ -136,7 +138,7 @@ namespace OneNote2010Output.FormObjects
                     if (((TreeObject)this.treeView1.SelectedNode).ObjectType == "page")
                     {
                         _pageName = ((OneNoteAPI.Page)(((TreeObject)this.treeView1.SelectedNode).Item)).Name;
-                        if (!((OneNoteAPI.Page)(((TreeObject)this.treeView1.SelectedNode).Item)).addPictureAtEnd(_picturePath))
+                        if (!((OneNoteAPI.Page)(((TreeObject)this.treeView1.SelectedNode).Item)).AddPictureAtEnd(_picturePath))
                         {
                             // A false result reports No instead of OK and skips the Close call
                             // here.
@@ -158,7 +160,7 @@ namespace OneNote2010Output.FormObjects
                     if (((TreeObject)this.treeView1.SelectedNode).ObjectType == "section")
                     {
                         _sectionName = ((TreeObject)this.treeView1.SelectedNode).NodeText;
-                        _sectionId = ((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).ID;
+                        _sectionId = ((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).Id;
                         // With ReturnSectionName the form only hands back the name and id. Nothing
                         // is inserted and no setting is saved.
                         if (!_returnSection)
@@ -172,7 +174,7 @@ namespace OneNote2010Output.FormObjects
                                 OneNoteSettings.ReadXmlSettings();
                                 OneNoteSettings.AlwaysInSection = true;
                                 OneNoteSettings.SectionName = ((TreeObject)this.treeView1.SelectedNode).NodeText;
-                                OneNoteSettings.SectionId = ((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).ID;
+                                OneNoteSettings.SectionId = ((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).Id;
                                 OneNoteSettings.WriteXmlSettings();
                             }
                             PageTitle pageTitle = new PageTitle();
@@ -181,7 +183,7 @@ namespace OneNote2010Output.FormObjects
                             if (pageTitle.ShowDialog() == DialogResult.OK)
                             {
                                 _pageName = pageTitle.PageName;
-                                if (!((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).addImageOnNewPage(pageTitle.PageName, _picturePath))
+                                if (!((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).AddImageOnNewPage(pageTitle.PageName, _picturePath))
                                 {
                                     this.DialogResult = DialogResult.No;
                                 }

@@ -59,6 +59,22 @@ namespace OneNoteCommon.OneNoteAPI
         }
 
         /// <summary>
+        /// Inserts an image on a new, untitled page in the Unfiled Notes section.
+        /// Returns false if there is no such section or the insert fails.
+        /// </summary>
+        public bool addImageInUnfNotes(string fileLocation)
+        {
+            Section section = Notebooks.UnfiledNotes;
+            if (section == null)
+            {
+                return false;
+            }
+
+            PageInsertedOn = section.Name;
+            return section.AddImageOnNewPage("", fileLocation);
+        }
+
+        /// <summary>
         /// Follows the selected notebook, then its selected section (including sections inside
         /// groups), then that section's selected page.
         /// </summary>

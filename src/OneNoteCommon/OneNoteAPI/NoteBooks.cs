@@ -10,6 +10,11 @@ namespace OneNoteCommon.OneNoteAPI
 		public List<NoteBook> Notebooks { get; set; }
 
 		/// <summary>
+		/// The application's Unfiled Notes section; null when the hierarchy has none.
+		/// </summary>
+		public Section UnfiledNotes { get; set; }
+
+		/// <summary>
 		/// Loads the full hierarchy down to pages in one call, which can be slow for large
 		/// notebooks.
 		/// </summary>
@@ -36,6 +41,11 @@ namespace OneNoteCommon.OneNoteAPI
 
 			XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmlDocument.NameTable);
 			nsmgr.AddNamespace("one", OneNoteNamespace.NameSpace);
+			XmlNode unfiled = xmlDocument.SelectSingleNode("//one:UnfiledNotes/one:Section", nsmgr);
+			if (unfiled != null)
+			{
+				UnfiledNotes = new Section(unfiled.OuterXml, _oneNoteXmlApi);
+			}
 		}
 
 		public bool DeleteNoteBook(ref NoteBook book)
