@@ -18,15 +18,19 @@ namespace OneNote2010Output.Tests
         private readonly COneNote2010Output _accessory = new COneNote2010Output();
         private string _captured;
 
+        static AccessoryTests()
+        {
+            var programs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "programs");
+            Environment.SetEnvironmentVariable("PATH", programs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        }
+
         public AccessoryTests()
         {
-            var here = AppDomain.CurrentDomain.BaseDirectory;
-            Environment.SetEnvironmentVariable("PATH", Path.Combine(here, "programs") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             _store = new Store("<one:Title><one:OE><one:T selected=\"all\">Today</one:T></one:OE></one:Title>");
             _accessory.InitializeComponent(this, null, default(componentInitializeType));
             _accessory.SetComponentCategoryPreferences(new SnagItOutputPreferences
             {
-                PackageDir = Path.Combine(here, "Package"),
+                PackageDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Package"),
                 PreferencesDir = _store.SettingsDirectory
             });
         }
