@@ -53,6 +53,15 @@ namespace OneNote2010.Tests
             File.WriteAllText(store.File, File.ReadAllText(store.File).Replace("isCurrentlyViewed=\"true\"", ""));
             result.OpenOutputDestinationAction();
             Assert.Equal(1, store.Select("//one:Page[@ID='{P1}' and @isCurrentlyViewed]").Count);
+
+            // An image in the outline has a Size and no Position; the outline below and to the left
+            // still trims the new image to a 50 high gap, and its width follows the ratio: 75.
+            store = new Store(CaretInText.Replace("600", "100").Replace("86", "100")
+                .Replace("<one:OE selected", "<one:OE><one:Image><one:Size width=\"20\" height=\"20\" /></one:Image></one:OE><one:OE selected") +
+                "<one:Outline><one:Position x=\"50\" y=\"150\" /><one:Size width=\"300\" height=\"200\" /></one:Outline>");
+            Assert.Equal(OutputResult.Success, store.Run(0).Result);
+            size = store.Select("//one:Outline/one:Size")[0];
+            Assert.Equal(new[] { "75", "50" }, new[] { size.Attributes["width"].Value, size.Attributes["height"].Value });
         }
 
         [Theory]
@@ -79,6 +88,8 @@ namespace OneNote2010.Tests
         {
             var store = new Store("<one:Outline selected=\"all\"><one:Size width=\"9\" height=\"9\" /></one:Outline>");
             Assert.Equal(Resources.ErrorDuringOutput, store.Run(0).Message);
+            // A current page with nothing selected.
+            Assert.Equal(Resources.ErrorDuringOutput, new Store(CaretInText.Replace(" selected=\"all\"", "")).Run(0).Message);
 
             var unselected = new Store(CaretInText, "");
             var result = unselected.Run(0);

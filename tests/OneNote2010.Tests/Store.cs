@@ -10,7 +10,8 @@ using Xunit;
 namespace OneNote2010.Tests
 {
     /// <summary>
-    /// A fresh stand-in notebooks file, settings folder and 120x80 image for each test.
+    /// A fresh stand-in notebooks file, settings folder and 120x80 image for each test. The image's
+    /// name holds an ampersand, which the page XML must escape.
     /// </summary>
     public partial class Store
     {
@@ -27,7 +28,7 @@ namespace OneNote2010.Tests
                 "<one:SectionGroup name=\"Group\" ID=\"{G1}\"><one:Section name=\"Deep\" ID=\"{S2}\"><one:Page ID=\"{P2}\" name=\"Old\"><one:Title><one:OE><one:T>Old</one:T></one:OE></one:Title></one:Page></one:Section></one:SectionGroup>" +
                 "</one:Notebook><one:UnfiledNotes><one:Section name=\"Unfiled Notes\" ID=\"{U1}\" /></one:UnfiledNotes></one:Notebooks>");
             Environment.SetEnvironmentVariable(ApplicationClass.NotebooksFileVariable, File);
-            Image = Path.Combine(_dir, "capture.png");
+            Image = Path.Combine(_dir, "R&D capture.png");
             using (var bitmap = new Bitmap(120, 80))
             {
                 bitmap.Save(Image);

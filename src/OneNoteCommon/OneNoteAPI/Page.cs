@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Globalization;
+using System.Security;
 using Microsoft.Office.Interop.OneNote;
 using Application = Microsoft.Office.Interop.OneNote.Application;
 
@@ -97,9 +98,9 @@ namespace OneNoteCommon.OneNoteAPI
 				ns.AddNamespace("one", OneNoteNamespace.NameSpace);
 				var page = x.SelectSingleNode("/one:Page", ns);
 
-				// fileLocation is joined in without escaping, so a quote or ampersand in the path
-				// breaks the XML.
-				var imgNodeRaw = "<one:Image><one:File path=\"" + fileLocation + "\" />";
+				// fileLocation is escaped, so a quote or ampersand in the path stays inside the
+				// attribute.
+				var imgNodeRaw = "<one:Image><one:File path=\"" + SecurityElement.Escape(fileLocation) + "\" />";
 				if (size.Valid)
 				{
 					// The Size element is written only when size.Valid is true. Otherwise the
@@ -166,9 +167,12 @@ namespace OneNoteCommon.OneNoteAPI
 			System.Xml.XmlNamespaceManager ns = new System.Xml.XmlNamespaceManager(x.NameTable);
 			ns.AddNamespace("one", OneNoteNamespace.NameSpace);
 
-			// This assumes at least one element has selected="all". If none does, nodeSelected[0]
-			// is null and the next line throws.
+			// With no element marked selected="all" there is no cursor to insert at.
 			System.Xml.XmlNodeList nodeSelected = x.SelectNodes("//*[@selected=\"all\"]", ns);
+			if (nodeSelected.Count == 0)
+			{
+				return false;
+			}
 			//Selection in the title? then add the picture at the end
 			if (nodeSelected[0].ParentNode.ParentNode.LocalName == "Title")
 			{
@@ -221,11 +225,10 @@ namespace OneNoteCommon.OneNoteAPI
 				imageBitmap.Dispose();
 
 				// Get the position of all the Nodes in the current Page as an <OE>
-				System.Xml.XmlNodeList posNodes = x.SelectNodes("//one:Position", ns);
-				// posNodes and sizeNodes are paired by index, which assumes every positioned
-				// element has exactly one Size in the same order. Extra Size elements shift the
-				// pairing, and fewer Size elements cause an index out of range.
-				System.Xml.XmlNodeList sizeNodes = x.SelectNodes("//one:Size", ns);
+				System.Xml.XmlNodeList posNodes = x.SelectNodes("//one:Position[../one:Size]", ns);
+				// posNodes and sizeNodes are paired by index, so both take only the elements that
+				// have a Position and a Size. An image inside an outline has a Size alone.
+				System.Xml.XmlNodeList sizeNodes = x.SelectNodes("//one:Size[../one:Position]", ns);
 				// Get the position of the selected node.
 				System.Xml.XmlNodeList selectedNodes = x.SelectNodes("//one:Outline[@selected=\"partial\"]", ns);
 				// The last partially selected Outline is taken as the one holding the caret. Its
@@ -296,10 +299,10 @@ namespace OneNoteCommon.OneNoteAPI
 						else
 						{
 							// Here the height is trimmed to the other element's top, and the width
-							// follows the aspect ratio. For example, a gap of 100 with ratio 1.6
-							// gives width 160.
+							// follows the aspect ratio without growing past an earlier cap. For
+							// example, a gap of 100 with ratio 1.6 gives width 160.
 							newHigth = posY - currentY;
-							newWidth = (int)(newHigth * aspectRatio);
+							newWidth = Math.Min(newWidth, (int)(newHigth * aspectRatio));
 						}
 					}
 				}
@@ -333,7 +336,7 @@ namespace OneNoteCommon.OneNoteAPI
 				// This closes the OE that holds the text, adds an OE with the image, and reopens
 				// an OE for the text's later siblings, splitting the paragraph at the selection.
 				var imgNodeRaw = newWrapper;
-				imgNodeRaw += "<one:OE><one:Image><one:File path=\"" + fileLocation + "\" /></one:Image>";
+				imgNodeRaw += "<one:OE><one:Image><one:File path=\"" + SecurityElement.Escape(fileLocation) + "\" /></one:Image>";
 				imgNodeRaw += "</one:OE><one:OE>";
 
 				// Get the current node raw string
@@ -363,7 +366,7 @@ namespace OneNoteCommon.OneNoteAPI
 			// meaning that the specific image must fit in its Parent
 			// thats why we need the OEChildren container
 			// Wrap the Image in a <one:OE> Container
-			var imgNodeRaw2 = "<one:OE><one:Image><one:File path=\"" + fileLocation + "\" /></one:Image>";
+			var imgNodeRaw2 = "<one:OE><one:Image><one:File path=\"" + SecurityElement.Escape(fileLocation) + "\" /></one:Image>";
 			imgNodeRaw2 += "</one:OE>";
 
 			// Get the current node
@@ -421,7 +424,7 @@ namespace OneNoteCommon.OneNoteAPI
 
 			// The invariant culture keeps a '.' decimal separator whatever the user's locale.
 			var imgNodeRaw = "<one:Image><one:Position x=\"" + x.ToString(CultureInfo.InvariantCulture) + "\" y=\"" + y.ToString(CultureInfo.InvariantCulture) + "\" />";
-			imgNodeRaw += "<one:File path=\"" + fileLocation + "\" />";
+			imgNodeRaw += "<one:File path=\"" + SecurityElement.Escape(fileLocation) + "\" />";
 
 			if (size.Valid)
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Security;
 using Microsoft.Office.Interop.OneNote;
 using Application = Microsoft.Office.Interop.OneNote.Application;
 
@@ -144,7 +145,7 @@ namespace OneNoteCommon.OneNoteAPI
 
 				var page = x.SelectSingleNode("//one:Page", ns);
 
-				var imgNodeRaw = "<one:Image><one:File path=\"" + fileLocation + "\" /></one:Image>";
+				var imgNodeRaw = "<one:Image><one:File path=\"" + SecurityElement.Escape(fileLocation) + "\" /></one:Image>";
 
 				page.InnerXml = page.InnerXml + imgNodeRaw;
 				// The whole document is sent again, including the title change already saved
