@@ -15,8 +15,6 @@ namespace OneNote2010
 {
     public class COneNote2010Output : TechSmithOutput
     {
-        private string _id;
-
         /// <summary>
         /// The namespace must be registered and the settings directory set before any API or
         /// settings call. Both are static, so they affect every instance.
@@ -177,11 +175,10 @@ namespace OneNote2010
             }
             else
             {
-                // The page id is stored in a field, not a local, so the open action reads whatever
-                // _id holds when it runs. A later output on this instance would redirect an
-                // earlier action.
-                _id = oneNoteApi.PageId;
-                return new OutputResultInfo { Result = OutputResult.Success, Message = Resources.OutputSuccess, OpenOutputDestinationAction = () => { oneNoteApi.openPage(_id); } };
+                // The page id is kept in a local, so each open action goes to its own output's
+                // page even after later outputs on this instance.
+                string id = oneNoteApi.PageId;
+                return new OutputResultInfo { Result = OutputResult.Success, Message = Resources.OutputSuccess, OpenOutputDestinationAction = () => { oneNoteApi.openPage(id); } };
             }
         }
 
@@ -216,10 +213,10 @@ namespace OneNote2010
                         }
                         else
                         {
-                            _id = oneNoteApi.PageId;
+                            string id = oneNoteApi.PageId;
                             text = Resources.OutputSuccess;
                             result = OutputResult.Success;
-                            action = () => { oneNoteApi.openPage(_id); };
+                            action = () => { oneNoteApi.openPage(id); };
                         }
                     }
                     else
@@ -254,13 +251,13 @@ namespace OneNote2010
                     {
                         // In this mode the id stored for reopening is the selector's SectionId,
                         // not a page id.
-                        _id = sectionSelector.SectionId;
+                        string id = sectionSelector.SectionId;
                         text = Resources.OutputSuccess;
                         result = OutputResult.Success;
                         // The current API is captured in a local so the action keeps that instance
                         // even though oneNoteApi may be reassigned later.
                         API nextApi = oneNoteApi;
-                        action = () => { nextApi.openPage(_id); };
+                        action = () => { nextApi.openPage(id); };
                     }
                     else
                     {
@@ -309,11 +306,11 @@ namespace OneNote2010
                 }
                 else
                 {
-                    _id = sectionSelector.PageId;
+                    string id = sectionSelector.PageId;
                     result = OutputResult.Success;
                     text = Resources.OutputSuccess;
                     API nextApi = oneNoteApi;
-                    action = () => { nextApi.openPage(_id); };
+                    action = () => { nextApi.openPage(id); };
                 }
             }
             return new OutputResultInfo { Result = result, Message = text, OpenOutputDestinationAction = action };

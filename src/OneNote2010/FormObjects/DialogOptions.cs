@@ -179,13 +179,15 @@ namespace OneNote2010.FormObjects
 
         /// <summary>
         /// ShowDialog needs an IWin32Window, so the host's handle is wrapped in a NativeWindow to
-        /// make the dialog modal over the host.
+        /// make the dialog modal over the host, and released again once the dialog closes.
         /// </summary>
         public DialogResult ShowOptionsDialog()
         {
             var myWindow = new NativeWindow();
             myWindow.AssignHandle(_hwndSnagIt);
-            return ShowDialog(myWindow);
+            var result = ShowDialog(myWindow);
+            myWindow.ReleaseHandle();
+            return result;
         }
 
         #region Form Events
@@ -214,25 +216,23 @@ namespace OneNote2010.FormObjects
 
         private void btn_Ok_Click(object sender, EventArgs e)
         {
-            // The mode is assigned before the section check below. If that check returns early,
-            // this assignment stays in memory but is not written to disk.
-            if (rdb_InsertInUnfiled.Checked) OneNoteSettings.SelectInsertInUnfiled();
-            else if (rdb_Prompt.Checked) OneNoteSettings.SelectPromptForPage();
-            else if (rdb_InsertAtCursor.Checked) OneNoteSettings.SelectInsertAtCursor();
-            else if (rdb_NewPage.Checked) OneNoteSettings.SelectInsertInNewPage();
-
             if (cb_AlwaysIn.Checked)
             {
-                OneNoteSettings.AlwaysInSection = true;
-                // With "always in" checked, an empty section name keeps the dialog open and skips
-                // WriteXmlSettings and Close.
+                // With "always in" checked, an empty section name keeps the dialog open and
+                // changes no setting, in memory or on disk.
                 if (txt_AlwaysIn.Text == "")
                 {
                     MessageBox.Show(Resources.ErrorSectionNotSelectedBody, Resources.ErrorSectionNotSelectedHeader);
                     return;
                 }
+                OneNoteSettings.AlwaysInSection = true;
             }
             else OneNoteSettings.AlwaysInSection = false;
+
+            if (rdb_InsertInUnfiled.Checked) OneNoteSettings.SelectInsertInUnfiled();
+            else if (rdb_Prompt.Checked) OneNoteSettings.SelectPromptForPage();
+            else if (rdb_InsertAtCursor.Checked) OneNoteSettings.SelectInsertAtCursor();
+            else if (rdb_NewPage.Checked) OneNoteSettings.SelectInsertInNewPage();
             // The section name and id are stored even when "always in" is unchecked.
             OneNoteSettings.SectionName = txt_AlwaysIn.Text;
             OneNoteSettings.SectionId = _sectionId;

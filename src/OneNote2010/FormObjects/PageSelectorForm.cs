@@ -209,8 +209,8 @@ namespace OneNote2010.FormObjects
                 if (_selectPage)
                 {
                     // Every node is a TreeObject, and ObjectType must match the strings given when
-                    // the nodes were built.
-                    if (((TreeObject)treeView1.SelectedNode).ObjectType == "page")
+                    // the nodes were built. With no node selected the user is asked for a page.
+                    if (((TreeObject)treeView1.SelectedNode)?.ObjectType == "page")
                     {
                         PageName = ((Page)((TreeObject)treeView1.SelectedNode).Item).Name;
                         PageID = ((Page)((TreeObject)treeView1.SelectedNode).Item).Id;
@@ -234,7 +234,7 @@ namespace OneNote2010.FormObjects
                 }
                 else
                 {
-                    if (((TreeObject)treeView1.SelectedNode).ObjectType == "section")
+                    if (((TreeObject)treeView1.SelectedNode)?.ObjectType == "section")
                     {
                         // The name comes from the node text captured when the tree was built.
                         SectionName = ((TreeObject)treeView1.SelectedNode).NodeText;
@@ -250,24 +250,25 @@ namespace OneNote2010.FormObjects
                                 OneNoteCommon.OneNoteSettings.SectionId = ((Section)((TreeObject)treeView1.SelectedNode).Item).Id;
                                 OneNoteCommon.OneNoteSettings.WriteXmlSettings();
                             }
-                            var getPageName = new PageTitle();
-                            // A cancelled title leaves this form open so another section can be
-                            // chosen.
-                            if (getPageName.ShowDialog() == DialogResult.OK)
+                            // The title dialog is disposed on every path, an exception included.
+                            using (var getPageName = new PageTitle())
                             {
-                                PageName = getPageName.PageName;
-                                // A false result from AddImageOnNewPage gives DialogResult.No.
-                                DialogResult = ((Section)((TreeObject)treeView1.SelectedNode).Item).AddImageOnNewPage(getPageName.PageName, _picturePath) 
-                                                   ? DialogResult.OK 
-                                                   : DialogResult.No;
-                                if (DialogResult == DialogResult.No) 
-                                    MessageBox.Show(
-                                        Resources.SelectorForm_Please_select_a_new_section, 
-                                        Resources.SelectorForm_Section_not_found);
-                                Close();
+                                // A cancelled title leaves this form open so another section can be
+                                // chosen.
+                                if (getPageName.ShowDialog() == DialogResult.OK)
+                                {
+                                    PageName = getPageName.PageName;
+                                    // A false result from AddImageOnNewPage gives DialogResult.No.
+                                    DialogResult = ((Section)((TreeObject)treeView1.SelectedNode).Item).AddImageOnNewPage(getPageName.PageName, _picturePath) 
+                                                       ? DialogResult.OK 
+                                                       : DialogResult.No;
+                                    if (DialogResult == DialogResult.No) 
+                                        MessageBox.Show(
+                                            Resources.SelectorForm_Please_select_a_new_section, 
+                                            Resources.SelectorForm_Section_not_found);
+                                    Close();
+                                }
                             }
-
-                            getPageName.Dispose();
                         }
                         else
                         {

@@ -43,6 +43,23 @@ namespace OneNoteCommon.Dialogs
 
         private void OnOkButtonClick(object sender, RoutedEventArgs e)
         {
+            // When no section is chosen the method returns before any setting changes and leaves
+            // the window open.
+            if (AlwaysInCheckBox.IsChecked == true)
+            {
+                if (string.IsNullOrEmpty(AlwaysInTextBox.Text))
+                {
+                    MessageBox.Show(ResourceWrapper.GetResource("ErrorSectionNotSelectedBody"),
+                        ResourceWrapper.GetResource("ErrorSectionNotSelectedHeader"));
+                    return;
+                }
+                OneNoteSettings.AlwaysInSection = true;
+            }
+            else
+            {
+                OneNoteSettings.AlwaysInSection = false;
+            }
+
             if (ExistingPageRadioButton.IsChecked == true)
             {
                 OneNoteSettings.SelectPromptForPage();
@@ -54,23 +71,6 @@ namespace OneNoteCommon.Dialogs
             else if (NewPageRadioButton.IsChecked == true)
             {
                 OneNoteSettings.SelectInsertInNewPage();
-            }
-
-            // The mode has already been changed at this point, but when no section is chosen the
-            // method returns before saving and leaves the window open.
-            if (AlwaysInCheckBox.IsChecked == true)
-            {
-                OneNoteSettings.AlwaysInSection = true;
-                if (string.IsNullOrEmpty(AlwaysInTextBox.Text))
-                {
-                    MessageBox.Show(ResourceWrapper.GetResource("ErrorSectionNotSelectedBody"),
-                        ResourceWrapper.GetResource("ErrorSectionNotSelectedHeader"));
-                    return;
-                }
-            }
-            else
-            {
-                OneNoteSettings.AlwaysInSection = false;
             }
 
             // Name and ID are saved even when the checkbox is cleared, so a chosen section is kept
