@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Interop;
 
 namespace OutputUtils
 {
@@ -21,9 +20,9 @@ namespace OutputUtils
             // pointer; the size passed below is 4, the byte size of an int.
             var optionPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
             Marshal.StructureToPtr(INTERNET_SUPPRESS_COOKIE_PERSIST, optionPtr, true);
-            // Applies to the process's WinINet session, so cookies set afterwards are kept only
-            // for the session and not written to disk.
-            NativeMethods.InternetSetOption(new WindowInteropHelper(window).Handle, INTERNET_OPTION_SUPPRESS_BEHAVIOR,
+            // Applies to the process's WinINet session, so it takes a null internet handle; cookies
+            // set afterwards are kept only for the session and not written to disk.
+            NativeMethods.InternetSetOption(IntPtr.Zero, INTERNET_OPTION_SUPPRESS_BEHAVIOR,
                 optionPtr, 4);
             Marshal.FreeCoTaskMem(optionPtr);
         }
@@ -86,7 +85,7 @@ namespace OutputUtils
 
     /// <summary>
     /// Retries requests with exponential backoff. After the last try it asks the user whether to
-    /// retry; only one thread shows that question at a time.
+    /// retry; only one call shows that question at a time.
     /// </summary>
     internal static class WebRequestRetryer
     {
@@ -95,7 +94,8 @@ namespace OutputUtils
         private static bool _shouldRetry;
         private static string _errorTitle;
         private static string _errorBody;
-        private static int _masterThreadId = -1;
+        private static int _masterRequestId = -1;
+        private static int _lastRequestId;
         private static readonly object ThreadLock = new object();
 
         /// <summary>
@@ -114,17 +114,19 @@ namespace OutputUtils
         public static async Task<HttpResponseMessage> DoRequestAsync(Func<Task<HttpResponseMessage>> request,
              System.Threading.CancellationToken cancelToken)
         {
+            // Identifies this call, whose continuations may run on any pool thread.
+            var requestId = System.Threading.Interlocked.Increment(ref _lastRequestId);
             for (var i = 0; i < MaxRetries; i++)
             {
                 var isLastTry = i == MaxRetries - 1;
                 try
                 {
                     var httpResponseMessage = await request().ConfigureAwait(false);
-                    // A successful request on the thread that owns the error box releases that
+                    // A successful request by the call that owns the error box releases that
                     // ownership, so the next failure can show the box again.
-                    if (_masterThreadId == System.Environment.CurrentManagedThreadId)
+                    if (_masterRequestId == requestId)
                     {
-                        _masterThreadId = -1;
+                        _masterRequestId = -1;
                     }
 
                     return httpResponseMessage;
@@ -161,9 +163,9 @@ namespace OutputUtils
 
                 if (isLastTry)
                 {
-                    // Threads that do not own the error box wait on the lock, then reuse
+                    // Calls that do not own the error box wait on the lock, then reuse
                     // _shouldRetry from the owner's answer.
-                    ShowOrWaitForErrorMessageBox();
+                    ShowOrWaitForErrorMessageBox(requestId);
                     if (_shouldRetry)
                     {
                         // The loop's i++ runs next, so a retry after the prompt gets MaxRetries -
@@ -181,13 +183,13 @@ namespace OutputUtils
             return null;
         }
 
-        private static void ShowOrWaitForErrorMessageBox()
+        private static void ShowOrWaitForErrorMessageBox(int requestId)
         {
             lock (ThreadLock)
             {
-                if (_masterThreadId == -1 || _masterThreadId == System.Environment.CurrentManagedThreadId)
+                if (_masterRequestId == -1 || _masterRequestId == requestId)
                 {
-                    _masterThreadId = System.Environment.CurrentManagedThreadId;
+                    _masterRequestId = requestId;
                     _shouldRetry = MessageBox.Show(_errorBody, _errorTitle,
                                        MessageBoxButton.YesNo) ==
                                    MessageBoxResult.Yes;
