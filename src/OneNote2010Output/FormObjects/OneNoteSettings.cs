@@ -115,9 +115,10 @@ namespace OneNote2010Output.FormObjects
 		static bool Read()
 		{
 			ushort readCount = 0;
+			XmlTextReader reader = null;
 			try
 			{
-				XmlTextReader reader = new XmlTextReader(_preferenceDirectory + _file);
+				reader = new XmlTextReader(_preferenceDirectory + _file);
 				reader.XmlResolver = null;
 				while (reader.Read())
 				{
@@ -195,6 +196,9 @@ namespace OneNote2010Output.FormObjects
 			}
 			catch (Exception ex)
 			{
+				// The file is closed before ReadXmlSettings rewrites it.
+				if (reader != null)
+					reader.Close();
 				MessageBox.Show(ex.Message);
 				return false;
 			}

@@ -135,7 +135,8 @@ namespace OneNote2010Output.FormObjects
                 if (_selectPage)
                 {
                     // These type strings must match the ones given when the nodes were built.
-                    if (((TreeObject)this.treeView1.SelectedNode).ObjectType == "page")
+                    // With no node selected the user is asked for a page.
+                    if (((TreeObject)this.treeView1.SelectedNode)?.ObjectType == "page")
                     {
                         _pageName = ((OneNoteAPI.Page)(((TreeObject)this.treeView1.SelectedNode).Item)).Name;
                         if (!((OneNoteAPI.Page)(((TreeObject)this.treeView1.SelectedNode).Item)).AddPictureAtEnd(_picturePath))
@@ -157,7 +158,7 @@ namespace OneNote2010Output.FormObjects
                 }
                 else
                 {
-                    if (((TreeObject)this.treeView1.SelectedNode).ObjectType == "section")
+                    if (((TreeObject)this.treeView1.SelectedNode)?.ObjectType == "section")
                     {
                         _sectionName = ((TreeObject)this.treeView1.SelectedNode).NodeText;
                         _sectionId = ((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).Id;
@@ -177,25 +178,26 @@ namespace OneNote2010Output.FormObjects
                                 OneNoteSettings.SectionId = ((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).Id;
                                 OneNoteSettings.WriteXmlSettings();
                             }
-                            PageTitle pageTitle = new PageTitle();
-                            // On Cancel this form stays open with no result set, so the user can
-                            // pick again.
-                            if (pageTitle.ShowDialog() == DialogResult.OK)
-                            {
-                                _pageName = pageTitle.PageName;
-                                if (!((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).AddImageOnNewPage(pageTitle.PageName, _picturePath))
-                                {
-                                    this.DialogResult = DialogResult.No;
-                                }
-                                else
-                                {
-                                    this.DialogResult = DialogResult.OK;
-                                }
-                                this.Close();
-                            }
                             // A form shown with ShowDialog is not disposed when it closes, so it
-                            // is released here on both paths.
-                            pageTitle.Dispose();
+                            // is released here on every path, an exception included.
+                            using (PageTitle pageTitle = new PageTitle())
+                            {
+                                // On Cancel this form stays open with no result set, so the user can
+                                // pick again.
+                                if (pageTitle.ShowDialog() == DialogResult.OK)
+                                {
+                                    _pageName = pageTitle.PageName;
+                                    if (!((OneNoteAPI.Section)(((TreeObject)this.treeView1.SelectedNode).Item)).AddImageOnNewPage(pageTitle.PageName, _picturePath))
+                                    {
+                                        this.DialogResult = DialogResult.No;
+                                    }
+                                    else
+                                    {
+                                        this.DialogResult = DialogResult.OK;
+                                    }
+                                    this.Close();
+                                }
+                            }
                         }
                         else
                         {
