@@ -22,7 +22,7 @@ namespace OneNote2010
         public COneNote2010Output(TechSmithPlugin plugin, TechSmith.ExtensibilityFramework.IAppContextProvider appContextProvider, string moduleId) : base(plugin, appContextProvider, moduleId)
         {
             // Register namespace for serialization purposes
-            OneNoteNamespace.NameSpace = ("http://schemas.microsoft.com/office/onenote/2010/onenote");
+            OneNoteNamespace.NameSpace = "http://schemas.microsoft.com/office/onenote/2010/onenote";
             // Get Preference Stuffs Loaded
             OneNoteSettings.SetPreferencesDir(SettingsDirectory);
         }
@@ -62,11 +62,8 @@ namespace OneNote2010
         {
             OptionsWindow optionsWindow = new OptionsWindow();
             // Setting Owner to the host's parent window handle keeps the WPF dialog modal over the
-            // host, even though the helper variable itself is never read.
-            WindowInteropHelper windowInteropHelper = new WindowInteropHelper(optionsWindow)
-            {
-                Owner = PluginContext.GetParentWindowHwnd()
-            };
+            // host.
+            new WindowInteropHelper(optionsWindow).Owner = PluginContext.GetParentWindowHwnd();
             optionsWindow.ShowDialog();
         }
 
@@ -164,9 +161,7 @@ namespace OneNote2010
             {
                 if (readOnly)
                 {
-                    {
-                        return new OutputResultInfo { Result = OutputResult.Failed, Message = Resources.ErrorDuringOutput, OpenOutputDestinationAction = null };
-                    }
+                    return new OutputResultInfo { Result = OutputResult.Failed, Message = Resources.ErrorDuringOutput, OpenOutputDestinationAction = null };
                 }
                 else
                 {
@@ -192,14 +187,10 @@ namespace OneNote2010
             if (OneNoteSettings.AlwaysInSection)
             {
                 NewPageDialog newPageDialog = new NewPageDialog();
-                WindowInteropHelper windowInteropHelper = new WindowInteropHelper(newPageDialog)
-                {
-                    Owner = PluginContext.GetParentWindowHwnd()
-                };
-                bool? flag = newPageDialog.ShowDialog();
+                new WindowInteropHelper(newPageDialog).Owner = PluginContext.GetParentWindowHwnd();
                 // Only an explicit true from ShowDialog continues. False or null means the user
                 // closed the dialog, which is reported as Cancelled.
-                if ((flag.GetValueOrDefault() == true) && flag.HasValue)
+                if (newPageDialog.ShowDialog() == true)
                 {
                     Section section = new Section();
                     // GetSection fills the section by ref. A false return, such as when the saved
@@ -233,21 +224,17 @@ namespace OneNote2010
             else
             {
                 SelectorDialog sectionSelector = new SelectorDialog(oneNoteApi.Notebooks, filepath, false, false);
-                bool? nullable = null;
+                bool? dialogResult = null;
                 // The loop ends as soon as ShowDialog returns any value, so it runs once unless
                 // the dialog returns null. On a cancel it still rebuilds the API and dialog, then
                 // exits with Cancelled.
-                while (nullable == null)
+                while (dialogResult == null)
                 {
                     // Ownership is set on each pass because the dialog instance may have been
                     // replaced at the end of the previous pass.
-                    WindowInteropHelper windowInteropHelper = new WindowInteropHelper(sectionSelector)
-                    {
-                        Owner = PluginContext.GetParentWindowHwnd()
-                    };
-                    nullable = sectionSelector.ShowDialog();
-                    bool? flag = nullable;
-                    if ((flag.GetValueOrDefault() == true) && flag.HasValue)
+                    new WindowInteropHelper(sectionSelector).Owner = PluginContext.GetParentWindowHwnd();
+                    dialogResult = sectionSelector.ShowDialog();
+                    if (dialogResult == true)
                     {
                         // In this mode the id stored for reopening is the selector's SectionId,
                         // not a page id.
@@ -280,21 +267,17 @@ namespace OneNote2010
             API oneNoteApi = new API();
             string filepath = file.FilePath;
             SelectorDialog sectionSelector = new SelectorDialog(oneNoteApi.Notebooks, filepath, true, false);
-            bool? flag = null;
+            bool? dialogResult = null;
             string text = null;
             OutputResult result = OutputResult.Success;
             Action action = null;
             // This has the same structure as the new-page selector loop, but it stores the
             // selected PageId and uses the page-style selector (first flag true) from the start.
-            while (!flag.HasValue)
+            while (!dialogResult.HasValue)
             {
-                WindowInteropHelper windowInteropHelper = new WindowInteropHelper(sectionSelector)
-                {
-                    Owner = PluginContext.GetParentWindowHwnd()
-                };
-                flag = sectionSelector.ShowDialog();
-                bool? flag2 = flag;
-                if (!((flag2.GetValueOrDefault() == true) && flag2.HasValue))
+                new WindowInteropHelper(sectionSelector).Owner = PluginContext.GetParentWindowHwnd();
+                dialogResult = sectionSelector.ShowDialog();
+                if (dialogResult != true)
                 {
                     // A cancel leaves a fresh API and dialog ready and resets the result to
                     // Cancelled with no message or action.
