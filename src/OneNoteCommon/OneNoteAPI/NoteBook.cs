@@ -120,9 +120,9 @@ namespace OneNoteCommon.OneNoteAPI
                 }
             }
 
-            foreach (SectionGroup sect2 in SectionGroups)
+            foreach (SectionGroup sectionGroup in SectionGroups)
             {
-                if (sect2.GetSelectedSection(ref retSect))
+                if (sectionGroup.GetSelectedSection(ref retSect))
                 {
                     return true;
                 }

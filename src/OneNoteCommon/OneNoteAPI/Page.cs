@@ -213,11 +213,11 @@ namespace OneNoteCommon.OneNoteAPI
 				var currentY = 0;
 
 				var currentWidth = 0;
-				var currentHight = 0;
+				var currentHeight = 0;
 
 				// The image starts at its pixel size and is only ever shrunk below.
 				var newWidth = imageBitmap.Width;
-				var newHigth = imageBitmap.Height;
+				var newHeight = imageBitmap.Height;
 
 				// Calculate the Aspect Ratio of the Image
 				var aspectRatio = (double)imageBitmap.Width / imageBitmap.Height;
@@ -244,7 +244,7 @@ namespace OneNoteCommon.OneNoteAPI
 					if (selectedNode.LocalName == "Size")
 					{
 						currentWidth = ConvertStringToInt(((System.Xml.XmlElement)selectedNode).GetAttribute("width"));
-						currentHight = ConvertStringToInt(((System.Xml.XmlElement)selectedNode).GetAttribute("height"));
+						currentHeight = ConvertStringToInt(((System.Xml.XmlElement)selectedNode).GetAttribute("height"));
 					}
 				}
 
@@ -276,7 +276,7 @@ namespace OneNoteCommon.OneNoteAPI
 					// When the bottom-right side of the new image lies close
 					// To the top-left side of another element
 					// If the new width lies left to the other width and lies above the other Height
-					if (currentX + newWidth > posX && currentY + newHigth > posY)
+					if (currentX + newWidth > posX && currentY + newHeight > posY)
 					{
 						// Also do not reduce the Image Size if Position and Size are equal
 						if (currentX >= posX && currentY >= posY || posX == currentX || posX + width <= currentX ||
@@ -289,7 +289,7 @@ namespace OneNoteCommon.OneNoteAPI
 						}
 
 						// If the Y-Width will overlap first
-						if (currentX + newWidth - posX < currentY + newHigth - posY)
+						if (currentX + newWidth - posX < currentY + newHeight - posY)
 						{
 							// The horizontal overrun is smaller, so only the width is trimmed to
 							// stop at the other element's left edge.
@@ -301,18 +301,18 @@ namespace OneNoteCommon.OneNoteAPI
 							// Here the height is trimmed to the other element's top, and the width
 							// follows the aspect ratio without growing past an earlier cap. For
 							// example, a gap of 100 with ratio 1.6 gives width 160.
-							newHigth = posY - currentY;
-							newWidth = Math.Min(newWidth, (int)(newHigth * aspectRatio));
+							newHeight = posY - currentY;
+							newWidth = Math.Min(newWidth, (int)(newHeight * aspectRatio));
 						}
 					}
 				}
 
 				// Ensure imageWidht and imageHeight are not 0
-				if (newHigth < 1)
+				if (newHeight < 1)
 				{
 					// The trims can give zero or negative sizes when elements touch. Those are
 					// clamped to 1.
-					newHigth = 1;
+					newHeight = 1;
 				}
 
 				if (newWidth < 1)
@@ -321,14 +321,14 @@ namespace OneNoteCommon.OneNoteAPI
 				}
 
 				// Set the dimensions of the Outline when it is small
-				if (currentWidth <= 75 && currentHight <= 15)
+				if (currentWidth <= 75 && currentHeight <= 15)
 				{
 					foreach (System.Xml.XmlNode selectedNode in selectedNodes[selectedNodes.Count - 1].ChildNodes)
 					{
 						if (selectedNode.LocalName == "Size")
 						{
 							selectedNode.Attributes["width"].Value = newWidth.ToString();
-							selectedNode.Attributes["height"].Value = newHigth.ToString();
+							selectedNode.Attributes["height"].Value = newHeight.ToString();
 						}
 					}
 				}
@@ -340,10 +340,10 @@ namespace OneNoteCommon.OneNoteAPI
 				imgNodeRaw += "</one:OE><one:OE>";
 
 				// Get the current node raw string
-				var rawData2 = ((System.Xml.XmlNode)nodeSelected[0].ParentNode.ParentNode).InnerXml;
+				var rawData2 = nodeSelected[0].ParentNode.ParentNode.InnerXml;
 
 				// Get the raw object OE data
-				var rawDataNode = ((System.Xml.XmlNode)nodeSelected[0].ParentNode).InnerXml;
+				var rawDataNode = nodeSelected[0].ParentNode.InnerXml;
 
 				// Remove the Object OE assignation
 				rawDataNode = rawDataNode.Replace(" xmlns:one=\"" + OneNoteNamespace.NameSpace + "\"", "");
@@ -355,7 +355,7 @@ namespace OneNoteCommon.OneNoteAPI
 				rawData2 = rawData2.Replace(rawDataNode, newString);
 				// Set the new Inner XML
 
-				((System.Xml.XmlNode)nodeSelected[0].ParentNode.ParentNode).InnerXml = rawData2;
+				nodeSelected[0].ParentNode.ParentNode.InnerXml = rawData2;
 
 				// Update OneNote
 				_oneNoteXmlApi.UpdatePageContent(x.OuterXml, DateTime.MinValue, XMLSchema.xs2010);
@@ -370,7 +370,7 @@ namespace OneNoteCommon.OneNoteAPI
 			imgNodeRaw2 += "</one:OE>";
 
 			// Get the current node
-			var currentNode = (System.Xml.XmlNode)nodeSelected[0].ParentNode;
+			var currentNode = nodeSelected[0].ParentNode;
 			// This is reached only for a non-text selection with no Position child. The image is
 			// appended only when that selection sits directly in an OEChildren.
 			if (currentNode.LocalName == "OEChildren")

@@ -157,8 +157,8 @@ namespace OneNoteCommon.OneNoteAPI
 				x.LoadXml(rawData);
 
 				// A new page holds only this image, so the first Image is the one added.
-				var elementWitId = (System.Xml.XmlElement)x.SelectSingleNode("//one:Image", ns);
-				_oneNoteXmlApi.NavigateTo(newPageId, elementWitId.GetAttribute("objectID"), false);
+				var elementWithId = (System.Xml.XmlElement)x.SelectSingleNode("//one:Image", ns);
+				_oneNoteXmlApi.NavigateTo(newPageId, elementWithId.GetAttribute("objectID"), false);
 			}
 			catch (Exception)
 			{
