@@ -81,7 +81,7 @@ namespace OneNote2010Output
 					string file = this.SaveScreenCapture();
 					if (FormObjects.OneNoteSettings.AlwaysInSection)
 					{
-						FormObjects.PageTitle ptForm = new OneNote2010Output.FormObjects.PageTitle();
+						FormObjects.PageTitle ptForm = new FormObjects.PageTitle();
 						// With no host object the handle is zero, so the dialog is shown without
 						// an owner window.
 						IntPtr ptr = new IntPtr( m_pSnagIt == null ? 0 : m_pSnagIt.TopLevelHWnd );
@@ -89,7 +89,7 @@ namespace OneNote2010Output
 						{
 							sPage = ptForm.PageName;
 							OneNoteAPI.Section aSection = new OneNoteAPI.Section();
-							// getSection fills aSection by reference and returns false when
+							// GetSection fills aSection by reference and returns false when
 							// SectionId no longer matches a section, which is reported as an
 							// insert failure.
 							if (oApi.Notebooks.GetSection(ref aSection, FormObjects.OneNoteSettings.SectionId))
@@ -116,14 +116,14 @@ namespace OneNote2010Output
 					{
 						// The fourth argument is false here and true for "Insert into Existing
 						// Page", which is the only difference between the two selector calls.
-						FormObjects.SelectorForm claym = new OneNote2010Output.FormObjects.SelectorForm(oApi.Notebooks, file, m_dirPackage, false, false);
+						FormObjects.SelectorForm selectorForm = new FormObjects.SelectorForm(oApi.Notebooks, file, m_dirPackage, false, false);
 						IntPtr ptr = new IntPtr( m_pSnagIt == null ? 0 : m_pSnagIt.TopLevelHWnd );
-						if (claym.ShowDialog(new Win32HWndWrapper(ptr)) != DialogResult.OK)
+						if (selectorForm.ShowDialog(new Win32HWndWrapper(ptr)) != DialogResult.OK)
 							bToast = false;
 						// PageName is read before Dispose, because the notice needs it after the
 						// form is gone.
-						sPage = claym.PageName;
-						claym.Dispose();
+						sPage = selectorForm.PageName;
+						selectorForm.Dispose();
 					}
 
 					System.IO.File.Delete(file);
@@ -133,13 +133,13 @@ namespace OneNote2010Output
 					bToast = true;
 					OneNoteAPI.API oApi = new OneNoteAPI.API();
 					string file = this.SaveScreenCapture();
-					FormObjects.SelectorForm claym = new OneNote2010Output.FormObjects.SelectorForm(oApi.Notebooks, file, m_dirPackage, true, false);
+					FormObjects.SelectorForm selectorForm = new FormObjects.SelectorForm(oApi.Notebooks, file, m_dirPackage, true, false);
 
 					IntPtr ptr = new IntPtr( m_pSnagIt == null ? 0 : m_pSnagIt.TopLevelHWnd );
-					if (claym.ShowDialog(new Win32HWndWrapper(ptr)) != DialogResult.OK)
+					if (selectorForm.ShowDialog(new Win32HWndWrapper(ptr)) != DialogResult.OK)
 						bToast = false;
-					sPage = claym.PageName;
-					claym.Dispose();
+					sPage = selectorForm.PageName;
+					selectorForm.Dispose();
 					System.IO.File.Delete(file);
 				}
 				else if (id == "4")
@@ -254,7 +254,7 @@ namespace OneNote2010Output
 		{
 			FormObjects.OneNoteSettings.PreferenceDirectory = m_dirPrefs;
 			IntPtr ptr = new IntPtr( m_pSnagIt == null ? 0 : m_pSnagIt.TopLevelHWnd );
-			FormObjects.DialogOptions options = new OneNote2010Output.FormObjects.DialogOptions(m_dirPackage, ptr);
+			FormObjects.DialogOptions options = new FormObjects.DialogOptions(m_dirPackage, ptr);
 			options.ShowOptionsDialog();
 		}
 
@@ -297,10 +297,8 @@ namespace OneNote2010Output
 		/// </summary>
 		public void SetComponentCategoryPreferences(SnagItOutputPreferences prefs)
 		{
-			String pkgDir = prefs.PackageDir;
-			String prefDir = prefs.PreferencesDir;
-			m_dirPackage = pkgDir;
-			m_dirPrefs = prefDir;
+			m_dirPackage = prefs.PackageDir;
+			m_dirPrefs = prefs.PreferencesDir;
 		}		
 	}
 }
