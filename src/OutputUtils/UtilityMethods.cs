@@ -76,10 +76,10 @@ namespace OutputUtils
 
         public static string GetProductVersion()
         {
-            ProcessModule _cur = Process.GetCurrentProcess().MainModule;
+            ProcessModule mainModule = Process.GetCurrentProcess().MainModule;
 
-            if (_cur == null) { return string.Empty; }
-            return new Version(_cur.FileVersionInfo.ProductVersion).ToString(3);
+            if (mainModule == null) { return string.Empty; }
+            return new Version(mainModule.FileVersionInfo.ProductVersion).ToString(3);
         }
     }
 

@@ -16,8 +16,8 @@ namespace OneNoteCommon.Dialogs
 
         static ResourceWrapper()
         {
-            Assembly _assembly = Assembly.GetExecutingAssembly();
-            _manager = new ResourceManager(_assembly.GetName().Name + ".Properties.Resources", _assembly);
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            _manager = new ResourceManager(assembly.GetName().Name + ".Properties.Resources", assembly);
         }
 
         public static string GetResource(string name)
