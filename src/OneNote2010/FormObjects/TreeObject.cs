@@ -14,7 +14,7 @@ namespace OneNote2010.FormObjects
         /// <summary>
         /// True when the node was built with an Item: in the selector forms, sections and pages.
         /// </summary>
-        public bool ConatinsObject
+        public bool ContainsObject
         {
             get
             {
